@@ -63,6 +63,10 @@ partial class MainClass
         }
         return list[name];
     }
+    // Reports a failure to the user; the runtime then ends the process.
+    private static void HandleException(object sender, UnhandledExceptionEventArgs e) {
+        MessageBox.Show(e.ExceptionObject.ToString(), "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+    }
     internal void RunCode( string[] args) {
         // The dictionary is replaced before the resolver is removed, so any loads this call
         // triggers can still resolve.
