@@ -83,22 +83,19 @@ partial class MainClass
 		pluginManager.LoadAsStandard(list["Produire.File, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.File.dll");
 		pluginManager.LoadAsStandard(list["Produire.PGraphics, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.PGraphics.dll");
         
-        var ass = Assembly.GetEntryAssembly();
         // Set before the engine is constructed.
         ScriptEngine.SetMessageNotifierName("Produire.CoreLibrary.WinFormMessageNotifier, Produire.WinControl, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11");
         se = new ScriptEngine();
-        var engine = se;
-        engine.ApplicationArguments = args;
-        engine.SetInvokeControl();
-        var sourceUnit = SourceUnit.Load(ass, "WAKU枠ちゃん", new string[] {"メイン画面.rdrx","バージョン.rdrx"});
-        engine.Run(sourceUnit, pluginManager);
+        se.ApplicationArguments = args;
+        se.SetInvokeControl();
+        var sourceUnit = SourceUnit.Load(Assembly.GetEntryAssembly(), "WAKU枠ちゃん", new string[] {"メイン画面.rdrx","バージョン.rdrx"});
+        se.Run(sourceUnit, pluginManager);
     }
     [STAThread]
 	public static void Main(string[] a) {
 		Application.EnableVisualStyles();
 		Application.SetCompatibleTextRenderingDefault(false);
 		RuntimeHelper.InitApp();
-        MainClass t = new MainClass();
-        t.RunCode(a);
+        new MainClass().RunCode(a);
 	}
 }
