@@ -23,7 +23,7 @@ partial class MainClass
 	/// Created in RunCode and held statically so the engine lives for the whole run.
 	/// </summary>
 	private static ScriptEngine se;
-    public static Dictionary<string, Assembly> list = new Dictionary<string, Assembly>();
+    public static Dictionary<string, Assembly> assemblies = new Dictionary<string, Assembly>();
     private static ResourceManager rm = new ResourceManager("WAKU枠ちゃん.PApplication", typeof(MainClass).Assembly);
     /// <summary>
     /// Runs before Main. The core libraries are loaded from resource bytes here, before any member
@@ -32,18 +32,18 @@ partial class MainClass
     static MainClass() {
         // Subscribed first so that failures while loading the libraries below are reported too.
         AppDomain.CurrentDomain.UnhandledException += HandleException;
-        var i = Assembly.Load((byte[])rm.GetObject("utopiat.Host, Version=0.1.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"));
-		list[ i.FullName ] = i;
-		i = Assembly.Load((byte[])rm.GetObject("Produire.Core, Version=0.1.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"));
-		list[ i.FullName ] = i;
-		i = Assembly.Load((byte[])rm.GetObject("utopiat.Control, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"));
-		list[ i.FullName ] = i;
-		i = Assembly.Load((byte[])rm.GetObject("Produire.WinControl, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"));
-		list[ i.FullName ] = i;
-		i = Assembly.Load((byte[])rm.GetObject("Produire.File, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"));
-		list[ i.FullName ] = i;
-		i = Assembly.Load((byte[])rm.GetObject("Produire.PGraphics, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"));
-		list[ i.FullName ] = i;
+        var asm = Assembly.Load((byte[])rm.GetObject("utopiat.Host, Version=0.1.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"));
+		assemblies[ asm.FullName ] = asm;
+		asm = Assembly.Load((byte[])rm.GetObject("Produire.Core, Version=0.1.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"));
+		assemblies[ asm.FullName ] = asm;
+		asm = Assembly.Load((byte[])rm.GetObject("utopiat.Control, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"));
+		assemblies[ asm.FullName ] = asm;
+		asm = Assembly.Load((byte[])rm.GetObject("Produire.WinControl, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"));
+		assemblies[ asm.FullName ] = asm;
+		asm = Assembly.Load((byte[])rm.GetObject("Produire.File, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"));
+		assemblies[ asm.FullName ] = asm;
+		asm = Assembly.Load((byte[])rm.GetObject("Produire.PGraphics, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"));
+		assemblies[ asm.FullName ] = asm;
         // Hooked only after the preloads, so later lookups by full name are served from the same
         // dictionary.
         AppDomain.CurrentDomain.AssemblyResolve += Resolve;
@@ -52,16 +52,16 @@ partial class MainClass
         string name = args.Name;
         // A null entry is stored before loading, so a repeated or reentrant request for a missing
         // name returns null and does not retry.
-        if(!list.ContainsKey(name)) {
-            list[name] = null;
+        if(!assemblies.ContainsKey(name)) {
+            assemblies[name] = null;
 			try {
-                Assembly resa = Assembly.Load((byte[])rm.GetObject(name));
+                Assembly asm = Assembly.Load((byte[])rm.GetObject(name));
                 // Stored under the loaded assembly's own full name. If that differs from the
                 // requested name, this request still returns null.
-                list[ resa.FullName ]=resa;
+                assemblies[ asm.FullName ]=asm;
             } catch{}
         }
-        return list[name];
+        return assemblies[name];
     }
     // Reports a failure to the user; the runtime then ends the process.
     private static void HandleException(object sender, UnhandledExceptionEventArgs e) {
@@ -70,18 +70,18 @@ partial class MainClass
     internal void RunCode( string[] args) {
         // The dictionary is replaced before the resolver is removed, so any loads this call
         // triggers can still resolve.
-        list = PluginManager.GetResourceAssemblies(list);
+        assemblies = PluginManager.GetResourceAssemblies(assemblies);
         AppDomain.CurrentDomain.AssemblyResolve -= Resolve;
         PluginManager.LoadBaseLibrary();
 		PluginManager pluginManager = new PluginManager();
 		// These keys must match the preloaded full names exactly. A mismatch throws
 		// KeyNotFoundException.
-		pluginManager.LoadAsStandard(list["utopiat.Host, Version=0.1.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "utopiat.Host.dll");
-		pluginManager.LoadAsStandard(list["Produire.Core, Version=0.1.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.Core.dll");
-		pluginManager.LoadAsStandard(list["utopiat.Control, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "utopiat.Control.dll");
-		pluginManager.LoadAsStandard(list["Produire.WinControl, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.WinControl.dll");
-		pluginManager.LoadAsStandard(list["Produire.File, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.File.dll");
-		pluginManager.LoadAsStandard(list["Produire.PGraphics, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.PGraphics.dll");
+		pluginManager.LoadAsStandard(assemblies["utopiat.Host, Version=0.1.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "utopiat.Host.dll");
+		pluginManager.LoadAsStandard(assemblies["Produire.Core, Version=0.1.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.Core.dll");
+		pluginManager.LoadAsStandard(assemblies["utopiat.Control, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "utopiat.Control.dll");
+		pluginManager.LoadAsStandard(assemblies["Produire.WinControl, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.WinControl.dll");
+		pluginManager.LoadAsStandard(assemblies["Produire.File, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.File.dll");
+		pluginManager.LoadAsStandard(assemblies["Produire.PGraphics, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11"], "Produire.PGraphics.dll");
         
         // Set before the engine is constructed.
         ScriptEngine.SetMessageNotifierName("Produire.CoreLibrary.WinFormMessageNotifier, Produire.WinControl, Version=1.0.0.0, Culture=neutral, PublicKeyToken=cdfd51753ea89a11");
